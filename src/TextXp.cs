@@ -1,0 +1,44 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// isKills takes priority and reads from the menu manager, so it only works when a MenuManager
+/// exists.
+/// </summary>
+public class TextXp : MonoBehaviour
+{
+    public bool isMenu;//меню или игра
+    public bool isKills;
+    MenuManager mm;
+    GameManager gm;
+    Text txt;
+
+    // Use this for initialization
+	void Awake ()
+    {
+        txt = GetComponent<Text>();
+        if (isMenu)
+        {
+            mm = FindObjectOfType<MenuManager>();
+        }
+        else
+        {
+            gm = FindObjectOfType<GameManager>();
+        }
+	}
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (isKills)
+        {
+            txt.text = mm.kills.ToString();
+        }
+        else if (isMenu)
+            txt.text = mm.xp.ToString();
+        else
+            txt.text = gm.xp.ToString();
+    }
+
+ 
+}
