@@ -1,5 +1,4 @@
 using System;
-using UnityEngine.Networking;
 
 public enum CloudRegionCode
 {

@@ -1,4 +1,3 @@
-using ExitGames.Client.Photon;
 
 /// <summary>
 /// Byte-backed; None uses 255, away from the low provider values.

@@ -1,4 +1,3 @@
-using UnityEngine.Scripting;
 
 internal enum JoinType
 {

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Door : MonoBehaviour
+{
+	public void OpenDoor()
+	{
+	}
+}

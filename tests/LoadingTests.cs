@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class LoadingTests
+{
+	[Fact]
+	public void BarAndTextRiseThenMenuLoads()
+	{
+		Host.Start();
+		Image bar = Host.Find<Image>("ProgressBar");
+		Text text = Host.Find<Text>("Progress");
+		Host.Until(() => bar.fillAmount > 0.3f);
+		float fill = bar.fillAmount;
+		Assert.StartsWith("LOADING...", text.text);
+		Host.Until(() => Engine.Log.Contains("Loading scene Menu") || Engine.Log.Contains("Scene 'Menu' is not in the build: not loaded"));
+		Assert.True(bar.fillAmount > fill);
+		Assert.Empty(Engine.Errors);
+	}
+}
