@@ -14,6 +14,37 @@ public static class Host
 		Engine.Start();
 	}
 
+	// A fresh engine with the example's scenes, none loaded yet: a test may set saved keys first.
+	public static void Fresh()
+	{
+		Engine.Reset();
+		Scenes.Register();
+	}
+
+	// Loads a scene of the example as the game loads it and runs its first frame.
+	public static void Open(string scene)
+	{
+		UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
+		Engine.EndOfFrame();
+		Engine.Frame();
+	}
+
+	public static MenuManager Menu(int scores = 0)
+	{
+		Fresh();
+		PlayerPrefs.SetInt("scores", scores);
+		Open("Menu");
+		return Object.FindObjectOfType<MenuManager>();
+	}
+
+	// Whether the game asked for the scene, whether or not the example builds it yet.
+	public static bool Requested(string scene)
+	{
+		return Engine.Log.Any(l => l.StartsWith("Loading scene " + scene) || l.StartsWith("Scene '" + scene + "'"));
+	}
+
+	public static int Count(string line) { return Engine.Log.Count(l => l == line); }
+
 	public static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 
 	// Runs frames until the condition holds, at most limit of them.

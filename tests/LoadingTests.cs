@@ -13,7 +13,7 @@ public class LoadingTests
 		Host.Until(() => bar.fillAmount > 0.3f);
 		float fill = bar.fillAmount;
 		Assert.StartsWith("LOADING...", text.text);
-		Host.Until(() => Engine.Log.Contains("Loading scene Menu") || Engine.Log.Contains("Scene 'Menu' is not in the build: not loaded"));
+		Host.Until(() => Engine.Scene == "Menu");
 		Assert.True(bar.fillAmount > fill);
 		Assert.Empty(Engine.Errors);
 	}
