@@ -11,6 +11,8 @@ public static partial class Scenes
 	{
 		Engine.AddScene("Loading", Loading);
 		Engine.AddScene("Menu", Menu);
+		Engine.AddScene("Game", Game);
+		Engine.AddScene("Level", () => new GameObject("NavMesh"));
 	}
 
 	// Every empty field of these kinds gets an object of its own, named after the field.

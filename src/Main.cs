@@ -188,7 +188,8 @@ public class Main : MonoBehaviour
 
 			}
 
-			trPlayers = new Transform[goPlayers2.Length];
+			// Four slots indexed by playerId, as online, so a gap in the ids leaves a null slot.
+			trPlayers = new Transform[goPlayers.Length];
 
 			for (int i = 0; i < goPlayers.Length; i++)
 			{

@@ -89,5 +89,7 @@ void LateUpdate () {
     transform.position = new Vector3(transform.position.x,currentHeight,transform.position.z);
     // Always look at the target
     transform.LookAt (target.position-target.position.y*Vector3.up+sth*Vector3.up+new Vector3(0,dh,0));
+    // The shake is added after the follow position is set, so it never accumulates.
+    CameraUpdate();
 }
 }

@@ -37,6 +37,31 @@ public static class Host
 		return Object.FindObjectOfType<MenuManager>();
 	}
 
+	// The Game scene in single mode (or online with mode 0), once Init has loaded the level.
+	public static Main Battle(int mode = 1)
+	{
+		Fresh();
+		PlayerPrefs.SetInt("gameMode", mode);
+		PlayerPrefs.SetString("mechname", "Ace");
+		Open("Game");
+		Until(() => Main.Instance.gm.needtostart);
+		return Main.Instance;
+	}
+
+	public static PlayerController[] Bots()
+	{
+		return System.Array.FindAll(Object.FindObjectsOfType<PlayerController>(), p => p.isBot);
+	}
+
+	// A bullet of the given mech's slot, placed on the target.
+	public static void Shoot(PlayerController target, int owner, int damage)
+	{
+		Bullet bullet = Object.Instantiate(target.mechWeapons[0].GetComponent<MechWeapon>().bullet, target.transform.position, Quaternion.identity).GetComponent<Bullet>();
+		bullet.numMechOwner = owner;
+		bullet.damage = damage;
+		Engine.Frame();
+	}
+
 	// Whether the game asked for the scene, whether or not the example builds it yet.
 	public static bool Requested(string scene)
 	{

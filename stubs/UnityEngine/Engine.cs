@@ -106,7 +106,9 @@ namespace UnityEngine
 			Debug.Log("Loading scene " + name + (additive ? " (additive)" : ""));
 			if (!additive)
 			{
-				foreach (GameObject go in objects.Where(g => g.transform.parent == null && !g.prefab).ToList()) DestroyNow(go);
+				// The newest go first, and whatever their OnDestroy makes goes too.
+				GameObject go;
+				while ((go = objects.LastOrDefault(g => g.transform.parent == null && !g.prefab)) != null) DestroyNow(go);
 				level = index;
 			}
 			Build(scenes[index].Value);
@@ -270,7 +272,7 @@ namespace UnityEngine
 				foreach (object e in (IList)v) l.Add(Remap(e, map));
 				return l;
 			}
-			if (!v.GetType().IsClass || !v.GetType().IsSerializable || v.GetType().Namespace != null) return v;
+			if (!v.GetType().IsClass || (v.GetType().Attributes & TypeAttributes.Serializable) == 0 || v.GetType().Namespace != null) return v;
 			object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
 			foreach (FieldInfo f in v.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 				f.SetValue(copy, Remap(f.GetValue(copy), map));
