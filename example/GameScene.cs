@@ -62,6 +62,7 @@ public static partial class Scenes
 		SinglePlayerMode single = Make<SinglePlayerMode>("SinglePlayerMode");
 		single.phtn = hud;
 		single.bot = Mech();
+		PhotonNetwork.Prefabs["Player"] = single.bot;
 
 		Init init = Make<Init>("Init");
 		init.gameObject.AddComponent<EnableMeshCollider>().timeDelay = 0.5f;

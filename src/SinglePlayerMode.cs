@@ -28,22 +28,8 @@ public class SinglePlayerMode : MonoBehaviour
             // so it is driven by input, not navigation.
             GameObject mainplayer = (GameObject)Instantiate (bot, new Vector3(-1000f, 100f, -1000f), Quaternion.identity);
             plc = mainplayer.GetComponent<PlayerController>();
-            plc.GetComponent<NavMeshAgent>().enabled = false;
-            plc.isMain = true;
             plc.isSingleMode = true;
-            plc.imageIndicatorHealth = phtn.indicatorHealth;
-            plc.imageIndicatorArmor = phtn.indicatorShield;
-            // Only weapon slot 0 is bound to the HUD; the loop bound is 1.
-            for (int i = 0; i < 1; i++)
-            {
-                plc.weapons[i].imageWeaponIcon = phtn.imgsWeapon[i];
-                plc.weapons[i].imageButton = phtn.imgsWeaponButton[i];
-                plc.weapons[i].imageIndicatorWeaponAmmoCurrent = phtn.imgsWeaponIndicator[i];
-                plc.weapons[i].textIndicatorWeaponClip = phtn.textWeaponIndicator[i];
-                plc.weapons[i].imageIndicatorWeaponRechargeStatus = phtn.imgsWeaponIndicatorRecharge[i];
-            }
-            Main.Instance.plc = plc;
-            phtn.smoothFollow.target = mainplayer.transform;
+            phtn.Bind(plc);
             for (int i = 0; i<Main.Instance.bases.Length;++i) Main.Instance.bases[i].SetActive(false);
             // Overrides the inspector value, so the saved game mode decides the bot count.
             numbersOfBots = PlayerPrefs.GetInt("gameMode");
