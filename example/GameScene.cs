@@ -43,6 +43,7 @@ public static partial class Scenes
 		main.trimgd1.position = new Vector3(100, 0, 0);
 		main.bases = new[] { new GameObject("Base") };
 		main.goTextBonusXP = Make<Text>("TextBonusXP", canvas).gameObject;
+		main.goTextBonusXP.AddComponent<HideByTimer>().timer = 2;
 		main.goTextBonusXP.SetActive(false);
 		main.playersStatText = Many<Text>("PlayerName", 4, canvas);
 		main.playersStatTextKills = Many<Text>("PlayerKills", 4, canvas);
@@ -73,6 +74,7 @@ public static partial class Scenes
 		Make<Text>("LoadingText", bar.transform.parent.gameObject).text = "LOADING";
 		init.loadingScreen = Engine.Prefab(bar.transform.parent.gameObject);
 		Make<AddNavMesh>("AddNavMesh");
+		Make<FpsCounter>("FpsCounter");
 	}
 
 	static T[] Many<T>(string name, int count, GameObject parent) where T : Component
@@ -112,7 +114,8 @@ public static partial class Scenes
 		return Engine.Prefab(mech);
 	}
 
-	// The level prefab that Init clones child by child; two walls' colliders start off.
+	// The level prefab that Init clones child by child: two walls' colliders start off, a trigger opens two
+	// doors, and the Optimizer, last, keeps the far tree off.
 	static GameObject Level()
 	{
 		GameObject level = new GameObject("Level");
@@ -123,6 +126,21 @@ public static partial class Scenes
 			wall.radius = 5;
 			wall.enabled = i % 2 == 0;
 		}
+		DoorManager doors = Make<DoorManager>("Doors", level);
+		Collider gate = doors.gameObject.AddComponent<Collider>();
+		gate.isTrigger = true;
+		gate.radius = 2;
+		doors.door1 = Make<Door>("DoorLeft", doors.gameObject);
+		doors.door2 = Make<Door>("DoorRight", doors.gameObject);
+		doors.transform.localPosition = new Vector3(0, 0, 15);
+		doors.door2.offset = new Vector3(-3, 0, 0);
+		for (int i = 0; i < 2; i++)
+		{
+			Transform tree = Make<Transform>("Tree" + i, level);
+			tree.gameObject.tag = "Tree";
+			tree.localPosition = new Vector3(0, 0, 150 * i);
+		}
+		Make<Optimizer>("Optimizer", level);
 		return Engine.Prefab(level);
 	}
 }

@@ -59,6 +59,8 @@ public static partial class Scenes
 			bullet.tag = "Bullet";
 			bullet.speed = 20; bullet.range = weapon.range; bullet.soundNumber = i;
 			bullet.gameObject.AddComponent<Collider>().isTrigger = true;
+			bullet.prefFx = Engine.Prefab(Make<Destroyer>("HitFx").gameObject);
+			bullet.prefFx.GetComponent<Destroyer>().Life = 0.5f;
 			weapon.bullet = Engine.Prefab(bullet.gameObject);
 			weapons[i] = Engine.Prefab(weapon.gameObject);
 		}

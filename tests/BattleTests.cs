@@ -18,7 +18,7 @@ public class BattleTests
 		Host.Until(() => Main.Instance.gm.needtostart);
 		Assert.Equal(1, Time.timeScale);
 		Assert.Null(GameObject.Find("LoadingScreen(Clone)"));
-		Assert.Equal(4, GameObject.Find("Level").transform.childCount);
+		Assert.Equal(8, GameObject.Find("Level").transform.childCount);
 		MeshCollider[] walls = GameObject.Find("Level").GetComponentsInChildren<MeshCollider>();
 		Host.Until(() => walls.All(w => w.enabled));
 		Assert.Null(Object.FindObjectOfType<Init>());

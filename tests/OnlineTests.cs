@@ -32,7 +32,7 @@ public class OnlineTests
 		Assert.True(plc.photonView.isMine && plc.isMain && !plc.isSingleMode);
 		Assert.Equal(Main.Instance.spawns[0].position, plc.transform.position);
 		Assert.Same(Host.Find<DemoRPGMovement>("Network").indicatorShield, plc.imageIndicatorArmor);
-		Assert.Empty(Engine.Labels);
+		Assert.DoesNotContain(Engine.Labels, l => l.StartsWith("Connecting"));
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -74,6 +74,7 @@ namespace UnityEngine
 	public static class Screen
 	{
 		public static int width = 1280, height = 720, sleepTimeout;
+		static Screen() { Engine.Resetting += () => { width = 1280; height = 720; }; }
 	}
 
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
