@@ -53,10 +53,7 @@ public class PlayerController : Photon.MonoBehaviour
 		{
 			// A bot takes the first slot that no other mech holds.
 			playerId = 1;
-			foreach (PlayerController p in FindObjectsOfType<PlayerController>())
-			{
-				if (p != this && p.playerId == playerId) {playerId++;}
-			}
+			while (System.Array.Exists(FindObjectsOfType<PlayerController>(), p => p != this && p.playerId == playerId)) {playerId++;}
 		}
 		leg = GetComponentInChildren<MechLeg>();
 		body = GetComponentInChildren<MechBody>();

@@ -286,6 +286,22 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void ABotLeavingAGapInTheSlotsKeepsTheOthersInPlace()
+	{
+		Main main = Host.Battle(2);
+		Host.Until(() => Host.Bots().Length == 2, 500);
+		Engine.Frame();
+		Object.Destroy(Host.Bots().Single(b => b.playerId == 1).gameObject);
+		Engine.Frames(22);
+		Assert.Equal(Host.Bots()[0].mechName, main.playersStatText[2].text);
+		Assert.Equal(0, main.imgsRadar[1].color.a);
+		Assert.Empty(Engine.Errors);
+		Object.Instantiate(Object.FindObjectOfType<SinglePlayerMode>().bot).GetComponent<PlayerController>().isBot = true;
+		Engine.Frame();
+		Assert.Equal(new[] { 1, 2 }, Host.Bots().Select(b => b.playerId).OrderBy(i => i));
+	}
+
+	[Fact]
 	public void BarsShowOnOtherMechsAndNotOnTheMainOne()
 	{
 		Main main = Host.Battle();
