@@ -13,7 +13,7 @@ namespace Photon
 	}
 }
 
-public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered }
+public enum PhotonTargets { All, Others, AllBuffered }
 
 [AttributeUsage(AttributeTargets.Method)]
 public class PunRPC : Attribute { }
@@ -42,7 +42,6 @@ public class PhotonStream
 	readonly List<object> data;
 	public PhotonStream(bool write, params object[] data) { this.write = write; this.data = data.ToList(); }
 	public bool isWriting { get { return write; } }
-	public object[] Data { get { return data.ToArray(); } }
 
 	public void Serialize(ref Vector3 v) { if (write) data.Add(v); else { v = (Vector3)data[0]; data.RemoveAt(0); } }
 	public void Serialize(ref Quaternion q) { if (write) data.Add(q); else { q = (Quaternion)data[0]; data.RemoveAt(0); } }

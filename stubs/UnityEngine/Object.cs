@@ -116,7 +116,6 @@ namespace UnityEngine
 		bool isEnabled = true;
 		public bool enabled { get { return isEnabled; } set { Engine.SetEnabled(this, value); } }
 		internal void SetFlag(bool value) { isEnabled = value; }
-		public bool isActiveAndEnabled { get { return isEnabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -151,7 +150,6 @@ namespace UnityEngine
 		internal void SetParentRaw(Transform p) { parentTransform = p; p.children.Add(this); }
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		public Vector3 position

@@ -14,7 +14,7 @@ namespace UnityEngine
 		public static float realtimeSinceStartup { get { return Engine.realTime; } }
 	}
 
-	public enum KeyCode { None, F1, U, Space, Escape }
+	public enum KeyCode { F1, U }
 
 	// The host sets keys and the mouse; they take effect on the next frame.
 	public static class Input
