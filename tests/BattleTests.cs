@@ -210,12 +210,12 @@ public class BattleTests
 		Assert.True(main.gm.PopupPause.activeSelf && main.gm.PopupPlayers.activeSelf);
 		main.gm.ButtonPause(false);
 		Assert.False(main.gm.PopupPause.activeSelf || main.gm.PopupPlayers.activeSelf);
-		int ads = Host.Count("Ad interstitial shown");
+		int ads = Host.Count("Ad HZInterstitialAd shown");
 		main.PauseAds();
 		main.PauseAds();
 		main.PauseAds();
 		Assert.Equal(3, PlayerPrefs.GetInt("GBNHZP"));
-		Assert.Equal(ads + 1, Host.Count("Ad interstitial shown"));
+		Assert.Equal(ads + 1, Host.Count("Ad HZInterstitialAd shown"));
 	}
 
 	[Fact]

@@ -248,9 +248,9 @@ public class MenuTests
 	{
 		Host.Menu();
 		Engine.Frames(40);
-		Assert.Equal(1, Host.Count("Ad interstitial shown"));
+		Assert.Equal(1, Host.Count("Ad HZInterstitialAd shown"));
 		Engine.Frames(120 * 30);
-		Assert.Equal(2, Host.Count("Ad interstitial shown"));
+		Assert.Equal(2, Host.Count("Ad HZInterstitialAd shown"));
 	}
 
 	[Fact]
@@ -259,7 +259,7 @@ public class MenuTests
 		MenuManager mm = Host.Menu(5000);
 		Engine.Frames(40);
 		mm.ShowAdsInMag();
-		Assert.Equal(2, Host.Count("Ad interstitial shown"));
+		Assert.Equal(2, Host.Count("Ad HZInterstitialAd shown"));
 		Assert.Equal(30, mm.timerAds);
 		mm.ShowAdsInMag();
 		Assert.Equal(1, PlayerPrefs.GetInt("GBNHZshop"));
@@ -267,7 +267,7 @@ public class MenuTests
 		mm.ShowAdsInMag();
 		Assert.Equal(0, PlayerPrefs.GetInt("GBNHZshop"));
 		mm.ShowAdsInMag();
-		Assert.Equal(3, Host.Count("Ad interstitial shown"));
+		Assert.Equal(3, Host.Count("Ad HZInterstitialAd shown"));
 	}
 
 	[Fact]
@@ -276,7 +276,7 @@ public class MenuTests
 		Host.Fresh();
 		PlayerPrefs.SetInt("GBNHZloseinmenu", 1);
 		Host.Open("Menu");
-		Assert.Equal(1, Host.Count("Ad interstitial shown"));
+		Assert.Equal(1, Host.Count("Ad HZInterstitialAd shown"));
 		Assert.Equal(0, PlayerPrefs.GetInt("GBNHZloseinmenu"));
 	}
 
