@@ -14,7 +14,7 @@ namespace UnityEngine
 		public static readonly List<string> Log = new List<string>(), Errors = new List<string>(), Labels = new List<string>();
 		public static bool Quit;
 		internal static event Action Resetting;
-		internal static int level, frame;
+		internal static int level;
 		internal static float time, realTime, timeScale = 1;
 
 		static readonly List<GameObject> objects = new List<GameObject>();
@@ -32,7 +32,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects) { go.destroyed = true; go.components.ForEach(c => c.destroyed = true); }
 			objects.Clear(); scenes.Clear(); doomed.Clear(); loads.Clear(); invokes.Clear(); touching.Clear();
 			Log.Clear(); Errors.Clear(); Labels.Clear();
-			Quit = false; level = frame = 0; time = realTime = 0; timeScale = 1;
+			Quit = false; level = 0; time = realTime = 0; timeScale = 1;
 			if (Resetting != null) Resetting();
 		}
 
@@ -61,7 +61,6 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
-			frame++;
 			realTime += Step;
 			time += Step * timeScale;
 			Input.NextFrame();
