@@ -165,10 +165,9 @@ public class Main : MonoBehaviour
 	public void LoseAds()
 	{
 		// The check runs before the increment, so the ad fires on losses 1, 6, 11 and so on.
-		// Invoke calls ShowNow by name, so renaming it breaks this.
 		if (PlayerPrefs.GetInt("GBNHZlose") % 5 == 0)
 		{
-			Invoke("ShowNow", 1f);
+			ShowNow();
 		}
 		PlayerPrefs.SetInt("GBNHZlose", PlayerPrefs.GetInt("GBNHZlose") + 1);
 

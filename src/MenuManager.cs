@@ -176,22 +176,21 @@ public class MenuManager : MonoBehaviour
     public void btnSoundOnOff()
     {
         bool mute;
-        // The "pause" key holds the sound state: 0 turns sound off and stores 1. The listener is
-        // enabled when mute is true, so the flag and the listener state are inverted.
-        if (PlayerPrefs.GetInt("pause") == 0) // Если звук включен...
+        // The "sound" key holds the sound state: 1 on, 0 off.
+        if (PlayerPrefs.GetInt("sound") == 1) // Если звук включен...
         {
-            PlayerPrefs.SetInt("pause", 1); // Выключаем
+            PlayerPrefs.SetInt("sound", 0); // Выключаем
             mute = true;
             ImageSoundButton.sprite = SoundEnabled;
         }
         else // Если звук выключен
         {
-            PlayerPrefs.SetInt("pause", 0); // Включаем
+            PlayerPrefs.SetInt("sound", 1); // Включаем
             mute = false;
             ImageSoundButton.sprite = SoundDisabled;
         }
 
-        GameObject.Find("Main Camera").GetComponent<AudioListener>().enabled = mute;
+        GameObject.Find("Main Camera").GetComponent<AudioListener>().enabled = !mute;
     }
 
     // Загружаем данные из PlayerPrefs

@@ -172,13 +172,14 @@ public class PlayerController : Photon.MonoBehaviour
 		if (isBot) {Invoke("Remove", 3f);}
 	}
 
-	// A kill by the main mech is paid in xp and scores.
+	// A kill by the main mech is paid in xp and scores and counted in the saved kills.
 	void Kill()
 	{
 		localKills++;
 		if (isMain)
 		{
 			Main.Instance.gm.kills++;
+			PlayerPrefs.SetInt("kills", PlayerPrefs.GetInt("kills") + 1);
 			Main.Instance.gm.xp += 100;
 			Main.Instance.gm.scores += 100;
 			Main.Instance.textBonusXP.text = "+100 XP";

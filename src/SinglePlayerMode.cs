@@ -89,9 +89,9 @@ public class SinglePlayerMode : MonoBehaviour
             kkk = 0;
             int  count2 = CountOfBots();
             int count1 = CountOfPlayers();
-            // When only the main local player with id 0 remains and the lose popup is not shown,
+            // When only the main local player with id 0 remains, no bot is queued and the lose popup is not shown,
             // the mech drops into single mode and two more bots are queued.
-            if (CountOfBots() == 0 && CountOfPlayers() == 1 && GameObject.Find("Player(Clone)").GetComponent<PlayerController>().isMain && GameObject.Find("Player(Clone)").GetComponent<PlayerController>().playerId == 0 && Main.Instance.gm.PopupLose.activeSelf == false) //все ушли кроме игрока
+            if (CountOfBots() == 0 && numbersOfBots == 0 && CountOfPlayers() == 1 && GameObject.Find("Player(Clone)").GetComponent<PlayerController>().isMain && GameObject.Find("Player(Clone)").GetComponent<PlayerController>().playerId == 0 && Main.Instance.gm.PopupLose.activeSelf == false) //все ушли кроме игрока
             {
                 numbersOfBots = 2;
                 Debug.Log("Mech " + GameObject.Find("Player(Clone)").GetComponent<PlayerController>().mechName + " change state to singleplayer");

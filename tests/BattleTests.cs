@@ -29,7 +29,7 @@ public class BattleTests
 	public void MainMechSpawnsWithItsHudThenBotsWithWeakerParts()
 	{
 		Host.Fresh();
-		PlayerPrefs.SetInt("gameMode", 2);
+		PlayerPrefs.SetInt("gameMode", 3);
 		PlayerPrefs.SetInt("currentLeg", 2);
 		PlayerPrefs.SetInt("currentBody", 2);
 		Host.Open("Game");
@@ -40,18 +40,20 @@ public class BattleTests
 		Assert.Equal(200, plc.healthMax);
 		Assert.Same(Host.Find<DemoRPGMovement>("Network").indicatorHealth, plc.imageIndicatorHealth);
 		Assert.False(Main.Instance.bases[0].activeSelf);
-		Host.Until(() => Host.Bots().Length == 2, 500);
+		Host.Until(() => Host.Bots().Length == 3, 700);
 		Engine.Frame();
 		Assert.All(Host.Bots(), b => Assert.True(b.m_CurrentLeg < 2 && b.m_CurrentBody < 2 && b.isAlive));
-		Assert.Equal(new[] { 1, 2 }, Host.Bots().Select(b => b.playerId).OrderBy(i => i));
+		Assert.Equal(new[] { 1, 2, 3 }, Host.Bots().Select(b => b.playerId).OrderBy(i => i));
 		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
 	public void BotsComeAgainWhenThePlayerIsAloneAndGoWhenAnotherPlayerIsIn()
 	{
-		Main main = Host.Battle(2);
-		Host.Until(() => Host.Bots().Length == 2, 500);
+		Main main = Host.Battle(1);
+		Host.Until(() => Host.Bots().Length == 1, 500);
+		Engine.Frames(450);
+		Assert.Single(Host.Bots());
 		foreach (PlayerController bot in Host.Bots()) Object.Destroy(bot.gameObject);
 		Engine.Frame();
 		Host.Until(() => Host.Bots().Length == 2, 500);
@@ -113,11 +115,16 @@ public class BattleTests
 		Assert.True(bot.flame.activeSelf);
 		Assert.Equal(1, main.plc.localKills);
 		Assert.Equal(1, main.gm.kills);
+		Assert.Equal(1, PlayerPrefs.GetInt("kills"));
 		Assert.Equal(100, main.gm.xp);
 		Assert.Equal("+100 XP", main.textBonusXP.text);
 		Assert.True(main.goTextBonusXP.activeSelf);
 		Engine.Frames(91);
 		Assert.Empty(Host.Bots());
+		main.gm.ButtonMainMenu();
+		Host.Until(() => Engine.Scene == "Menu", 2);
+		Engine.Frame();
+		Assert.Equal("1", Host.Find<Text>("TextKills").text);
 	}
 
 	[Fact]
@@ -258,10 +265,16 @@ public class BattleTests
 		Assert.Equal(40, PlayerPrefs.GetInt("scores"));
 		Assert.Equal("Game", Engine.Scene);
 		Assert.NotSame(main, Main.Instance);
+		int shown = Host.Count("Ad HZInterstitialAd shown");
 		Main.Instance.gm.ButtonMainMenu();
+		Assert.Equal(shown + 1, Host.Count("Ad HZInterstitialAd shown"));
 		Engine.EndOfFrame();
 		Assert.Equal("Menu", Engine.Scene);
-		Assert.Equal(1, PlayerPrefs.GetInt("GBNHZlose"));
+		Host.Open("Game");
+		shown = Host.Count("Ad HZInterstitialAd shown");
+		Main.Instance.gm.ButtonMainMenu();
+		Assert.Equal(shown, Host.Count("Ad HZInterstitialAd shown"));
+		Assert.Equal(2, PlayerPrefs.GetInt("GBNHZlose"));
 	}
 
 	[Fact]

@@ -61,18 +61,22 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void SoundButtonFlipsTheKeySpriteAndListener()
+	public void SoundChoiceHoldsThroughABattleAndBack()
 	{
 		MenuManager mm = Host.Menu();
-		AudioListener listener = GameObject.Find("Main Camera").GetComponent<AudioListener>();
 		mm.btnSoundOnOff();
-		Assert.Equal(1, PlayerPrefs.GetInt("pause"));
+		Assert.Equal(0, PlayerPrefs.GetInt("sound"));
 		Assert.Same(mm.SoundEnabled, mm.ImageSoundButton.sprite);
-		Assert.True(listener.enabled);
+		Assert.False(mm.CameraAudioListener.enabled);
+		Host.Open("Game");
+		Assert.False(Object.FindObjectOfType<GameManager>().CameraAudioListener.enabled);
+		Host.Open("Menu");
+		mm = Object.FindObjectOfType<MenuManager>();
+		Assert.False(mm.CameraAudioListener.enabled);
 		mm.btnSoundOnOff();
-		Assert.Equal(0, PlayerPrefs.GetInt("pause"));
+		Assert.Equal(1, PlayerPrefs.GetInt("sound"));
 		Assert.Same(mm.SoundDisabled, mm.ImageSoundButton.sprite);
-		Assert.False(listener.enabled);
+		Assert.True(mm.CameraAudioListener.enabled);
 	}
 
 	[Fact]
