@@ -33,7 +33,8 @@ public class DemoRPGMovement : MonoBehaviour
 		// Player numbers start at 1; the slots of Main and the radar start at 0.
 		int playerId = PhotonNetwork.player.ID - 1;
 		Debug.Log("Joined the room as player " + PhotonNetwork.player.ID);
-		GameObject mech = PhotonNetwork.Instantiate("Player", Main.Instance.spawns[playerId].position, Quaternion.identity, 0);
+		// The pilot's name goes with the mech, so other clients' copies can show it.
+		GameObject mech = PhotonNetwork.Instantiate("Player", Main.Instance.spawns[playerId].position, Quaternion.identity, 0, new object[] {PlayerPrefs.GetString("mechname")});
 		PlayerController plc = mech.GetComponent<PlayerController>();
 		plc.playerId = playerId;
 		Bind(plc);

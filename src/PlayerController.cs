@@ -55,6 +55,13 @@ public class PlayerController : Photon.MonoBehaviour
 			playerId = 1;
 			while (System.Array.Exists(FindObjectsOfType<PlayerController>(), p => p != this && p.playerId == playerId)) {playerId++;}
 		}
+		if (!photonView.isMine)
+		{
+			// Another player's mech: its slot follows its owner's number, as in OnJoinedRoom, and its
+			// name came with it.
+			playerId = photonView.ownerId - 1;
+			mechName = (string)photonView.instantiationData[0];
+		}
 		leg = GetComponentInChildren<MechLeg>();
 		body = GetComponentInChildren<MechBody>();
 		weapon = GetComponentInChildren<MechWeapon>();

@@ -3,16 +3,15 @@ using Xunit;
 
 public class OnlineTests
 {
-	// A second player's mech, as the network would make it on this client.
+	// Player 2's mech as PUN makes it on this client: the prefab, a view that player owns, and its name as
+	// the instantiation data.
 	static PlayerController Rival(Main main)
 	{
 		GameObject go = Object.Instantiate(PhotonNetwork.Prefabs["Player"], new Vector3(3, 0, 3), Quaternion.identity);
 		go.GetComponent<PhotonView>().ownerId = 2;
-		PlayerController rival = go.GetComponent<PlayerController>();
-		rival.playerId = 1;
-		rival.mechName = "Rival";
+		go.GetComponent<PhotonView>().instantiationData = new object[] { "Rival" };
 		Engine.Frame();
-		return rival;
+		return go.GetComponent<PlayerController>();
 	}
 
 	[Fact]
@@ -41,6 +40,9 @@ public class OnlineTests
 	{
 		Main main = Host.Battle(0);
 		PlayerController rival = Rival(main);
+		Engine.Frames(21);
+		Assert.Equal(1, rival.playerId);
+		Assert.Equal("Rival", main.playersStatText[1].text);
 		main.SetOnFireBool(true);
 		Assert.True(main.plc.isFireBool);
 		Assert.False(rival.isFireBool);

@@ -24,6 +24,8 @@ public class PhotonView : MonoBehaviour
 {
 	// 0 is a view of the scene, owned here; otherwise the number of the player who made it.
 	public int ownerId;
+	// The data that the owner's Instantiate sent with the object.
+	public object[] instantiationData;
 	public bool isMine { get { return ownerId == 0 || ownerId == PhotonNetwork.player.ID; } }
 
 	// An RPC to everyone runs on this object at once; the room holds nobody else to reach.

@@ -38,10 +38,11 @@ public static class PhotonNetwork
 		return Step(() => { inRoom = true; player.ID = 1; Tell("OnCreatedRoom"); Tell("OnJoinedRoom"); });
 	}
 
-	public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group)
+	public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group, object[] data)
 	{
 		GameObject go = UnityEngine.Object.Instantiate(Prefabs[prefabName], position, rotation);
 		go.GetComponent<PhotonView>().ownerId = player.ID;
+		go.GetComponent<PhotonView>().instantiationData = data;
 		return go;
 	}
 
