@@ -25,6 +25,7 @@ public static partial class Scenes
 		gm.CameraAudioListener = camera.GetComponent<AudioListener>();
 		Fill(gm, canvas);
 		foreach (GameObject popup in new[] { gm.PopupPause, gm.PopupPlayers, gm.PopupWin, gm.PopupLose, gm.PopupShop, gm.RespButton }) popup.SetActive(false);
+		gm.RespButton.transform.parent = gm.PopupLose.transform;
 
 		Main main = Make<Main>("Main");
 		main.gm = gm;

@@ -30,6 +30,9 @@ public static class Program
 			case "frames": Engine.Frames(int.Parse(w[1])); break;
 			case "click":
 				string[] m = w[2].Split(new[] { ' ' }, 2);
+				// A button that is not interactable or not enabled can't be pressed.
+				Button button = Find(w[1]).GetComponent<Button>();
+				if (button != null && !(button.interactable && button.enabled)) { Console.WriteLine(w[1] + " can't be pressed"); break; }
 				Find(w[1]).SendMessage(m[0], m.Length > 1 ? Parse(m[1]) : null);
 				Engine.EndOfFrame();
 				break;
@@ -39,7 +42,7 @@ public static class Program
 				string[] xy = w[2].Split(' ');
 				Input.SetMouse(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(xy[0], CultureInfo.InvariantCulture), xy[1] == "down", xy[1] == "up");
 				break;
-			case "show": if (w.Length > 1) ShowObject(Find(w[1])); else Show(); break;
+			case "show": if (w.Length > 1) ShowObject(Find(string.Join(" ", w.Skip(1)))); else Show(); break;
 			case "prefs": foreach (var k in PlayerPrefs.Keys) Console.WriteLine(k.Key + " = " + k.Value); break;
 			default: Console.WriteLine("? commands: frames N, click OBJECT METHOD [ARG], type OBJECT TEXT, key NAME, mouse X Y down|up|move, show [OBJECT], prefs, quit"); break;
 		}
@@ -74,6 +77,8 @@ public static class Program
 		foreach (Component c in go.GetComponents<Component>())
 		{
 			if (c is Text) Console.WriteLine("  text: " + ((Text)c).text);
+			if (c is InputField) Console.WriteLine("  input: " + ((InputField)c).text);
+			if (c is Button) Console.WriteLine("  " + (((Button)c).interactable ? "interactable" : "not interactable"));
 			if (c is Image) Console.WriteLine("  image: " + ((Image)c).sprite + " " + ((Image)c).color + " fill " + ((Image)c).fillAmount);
 			if (c is Behaviour) Console.WriteLine("  " + c.GetType().Name + (((Behaviour)c).enabled ? " enabled" : " disabled"));
 		}

@@ -165,6 +165,7 @@ public class BattleTests
 		Assert.Equal(100, main.plc.health);
 		Assert.False(main.plc.flame.activeSelf);
 		Assert.False(main.gm.PopupLose.activeSelf);
+		Assert.False(main.gm.RespButton.activeInHierarchy);
 	}
 
 	[Fact]

@@ -130,6 +130,22 @@ public class ComponentTests
 	}
 
 	[Fact]
+	public void CameraTargetKeepsItsOffsetAndShakesInUnscaledTime()
+	{
+		Host.Fresh();
+		CameraTarget camera = Made<CameraTarget>("Camera");
+		camera.target = Made<Transform>("Mech", new Vector3(5, 0, 5));
+		Engine.Frame();
+		Assert.Equal(new Vector3(5, 17, -12), camera.transform.position);
+		Time.timeScale = 0;
+		camera.StartNoise(0.5f);
+		Engine.Frames(14);
+		Assert.NotEqual(new Vector3(5, 17, -12), camera.transform.position);
+		Engine.Frames(3);
+		Assert.Equal(new Vector3(5, 17, -12), camera.transform.position);
+	}
+
+	[Fact]
 	public void BillboardYawsTowardTheCameraAndNeverTilts()
 	{
 		Host.Fresh();
@@ -145,8 +161,8 @@ public class ComponentTests
 		Host.Fresh();
 		Audio audio = null;
 		Engine.Build(() => audio = Scenes.Make<AudioSource>("Click").gameObject.AddComponent<Audio>());
-		audio.Play();
-		Assert.Contains("Sound Click", Engine.Log);
+		audio.SendMessage("Play");
+		Assert.Equal(1, Host.Count("Sound Click"));
 	}
 
 	[Fact]

@@ -87,7 +87,7 @@ namespace UnityEngine
 		}
 		public void SendMessage(string method, object arg = null)
 		{
-			foreach (Component c in components.ToArray()) Engine.Send(c, method, arg);
+			foreach (MonoBehaviour c in components.OfType<MonoBehaviour>().ToArray()) Engine.Send(c, method, arg);
 		}
 
 		public static GameObject Find(string name) { return Engine.Live<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == name); }
