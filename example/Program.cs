@@ -31,9 +31,10 @@ public static class Program
 			case "click":
 				string[] m = w[2].Split(new[] { ' ' }, 2);
 				// A button that is not interactable or not enabled can't be pressed.
-				Button button = Find(w[1]).GetComponent<Button>();
+				GameObject pressed = Find(w[1]);
+				Button button = pressed.GetComponent<Button>();
 				if (button != null && !(button.interactable && button.enabled)) { Console.WriteLine(w[1] + " can't be pressed"); break; }
-				Find(w[1]).SendMessage(m[0], m.Length > 1 ? Parse(m[1]) : null);
+				pressed.SendMessage(m[0], m.Length > 1 ? Parse(m[1]) : null);
 				Engine.EndOfFrame();
 				break;
 			case "type": Find(w[1]).GetComponent<InputField>().text = w.Length > 2 ? w[2] : ""; break;

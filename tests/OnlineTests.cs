@@ -5,7 +5,7 @@ public class OnlineTests
 {
 	// Player 2's mech as PUN makes it on this client: the prefab, a view that player owns, and its name as
 	// the instantiation data.
-	static PlayerController Rival(Main main)
+	static PlayerController Rival()
 	{
 		GameObject go = Object.Instantiate(PhotonNetwork.Prefabs["Player"], new Vector3(3, 0, 3), Quaternion.identity);
 		go.GetComponent<PhotonView>().ownerId = 2;
@@ -39,7 +39,7 @@ public class OnlineTests
 	public void RpcsActOnTheMechTheyName()
 	{
 		Main main = Host.Battle(0);
-		PlayerController rival = Rival(main);
+		PlayerController rival = Rival();
 		Engine.Frames(21);
 		Assert.Equal(1, rival.playerId);
 		Assert.Equal("Rival", main.playersStatText[1].text);
@@ -65,7 +65,7 @@ public class OnlineTests
 	public void RemoteMechsGlideToTheSentPoseAndTheLocalOneStays()
 	{
 		Main main = Host.Battle(0);
-		PlayerController rival = Rival(main);
+		PlayerController rival = Rival();
 		rival.enabled = false;
 		main.plc.enabled = false;
 		Vector3 here = main.plc.transform.position;
