@@ -153,7 +153,6 @@ public class MechWeapon:MonoBehaviour
 		soundNumber = a.soundNumber;
 		sprite = a.sprite;
 		cost = a.cost;
-		// count receives cost here.
-		count = a.cost;
+		count = a.count;
 	}
 }

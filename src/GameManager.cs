@@ -132,8 +132,8 @@ public class GameManager : MonoBehaviour
     {
         Time.timeScale = 0f;
         int stars = 0;
-        // Adds this round's score on top of the saved total.
-        PlayerPrefs.SetInt("scores", PlayerPrefs.GetInt("scores") + scores);
+        // scores already holds the saved total read in Awake, so it is stored as it is.
+        PlayerPrefs.SetInt("scores", scores);
         PopupWin.SetActive(true);
         if (scores >= 300)
             stars = 3;

@@ -86,6 +86,8 @@ public class Init : MonoBehaviour
         //считаем секунды count * time
 
         timer = timeDelay * 3;
+        // With no prefabs there is nothing to set up; Update ends the loading when the timer runs out.
+        if (prefabs.Count == 0) return;
         // Sets up the parent and child list for prefab 0 here; later prefabs are set up in Update.
         parent = null;
         //находим родителя первого объекта

@@ -2,8 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// isKills takes priority and reads from the menu manager, so it only works when a MenuManager
-/// exists.
+/// isKills shows the kills instead of the xp, from the menu or game manager as isMenu says.
 /// </summary>
 public class TextXp : MonoBehaviour
 {
@@ -32,7 +31,7 @@ public class TextXp : MonoBehaviour
     {
         if (isKills)
         {
-            txt.text = mm.kills.ToString();
+            txt.text = isMenu ? mm.kills.ToString() : gm.kills.ToString();
         }
         else if (isMenu)
             txt.text = mm.xp.ToString();

@@ -101,6 +101,8 @@ public class BattleTests
 		Host.Until(() => Host.Bots().Length == 1, 500);
 		Engine.Frame();
 		PlayerController bot = Host.Bots()[0];
+		Text killsText = new GameObject("Kills").AddComponent<Text>();
+		killsText.gameObject.AddComponent<TextXp>().isKills = true;
 		Host.Shoot(bot, 0, 60);
 		Assert.Equal(40, bot.armor);
 		Assert.Equal(100, bot.health);
@@ -121,6 +123,7 @@ public class BattleTests
 		Assert.True(main.goTextBonusXP.activeSelf);
 		Engine.Frames(91);
 		Assert.Empty(Host.Bots());
+		Assert.Equal("1", killsText.text);
 		main.gm.ButtonMainMenu();
 		Host.Until(() => Engine.Scene == "Menu", 2);
 		Engine.Frame();
@@ -231,8 +234,10 @@ public class BattleTests
 	{
 		Main main = Host.Battle();
 		PlayerPrefs.SetInt("levelCurrent", 2);
+		PlayerPrefs.SetInt("scores", 150);
 		main.gm.scores = 250;
 		main.gm.Win();
+		Assert.Equal(250, PlayerPrefs.GetInt("scores"));
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(main.gm.PopupWin.activeSelf);
 		Assert.True(main.gm.StarsEnabled[1].activeSelf);
