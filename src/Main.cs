@@ -96,7 +96,7 @@ public class Main : MonoBehaviour
 
 	public int min;
 
-	private int kkk;
+	private int frameCounter;
 	private int nmechs;
 
 	public string[] playersName;
@@ -316,10 +316,10 @@ public class Main : MonoBehaviour
 
 		// The scoreboard and roster are rebuilt only when this counter passes 20, so once every 21
 		// frames. Radar markers below still move every frame.
-		kkk++;
-		if (kkk > 20)
+		frameCounter++;
+		if (frameCounter > 20)
 		{
-			kkk = 0;
+			frameCounter = 0;
 
 			FindAllPlayers();
 

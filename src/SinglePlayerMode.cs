@@ -13,7 +13,7 @@ public class SinglePlayerMode : MonoBehaviour
     PlayerController plc;
     int t;
  
-    int kkk;
+    int frameCounter;
     bool withbots;
     GameObject[] gomechs;
 
@@ -83,12 +83,12 @@ public class SinglePlayerMode : MonoBehaviour
     {
         // Checks player counts once every 21 frames rather than each frame, since each count does
         // a full tag search.
-        kkk++;
-        if (kkk > 20)
+        frameCounter++;
+        if (frameCounter > 20)
         {
-            kkk = 0;
-            int  count2 = CountOfBots();
-            int count1 = CountOfPlayers();
+            frameCounter = 0;
+            int botCount = CountOfBots();
+            int playerCount = CountOfPlayers();
             // When only the main local player with id 0 remains, no bot is queued and the lose popup is not shown,
             // the mech drops into single mode and two more bots are queued.
             if (CountOfBots() == 0 && numbersOfBots == 0 && CountOfPlayers() == 1 && GameObject.Find("Player(Clone)").GetComponent<PlayerController>().isMain && GameObject.Find("Player(Clone)").GetComponent<PlayerController>().playerId == 0 && Main.Instance.gm.PopupLose.activeSelf == false) //все ушли кроме игрока
@@ -97,7 +97,7 @@ public class SinglePlayerMode : MonoBehaviour
                 Debug.Log("Mech " + GameObject.Find("Player(Clone)").GetComponent<PlayerController>().mechName + " change state to singleplayer");
                 GameObject.Find("Player(Clone)").GetComponent<PlayerController>().isSingleMode = true;
             }
-            else if (count2 > 0 && count1 > 1)
+            else if (botCount > 0 && playerCount > 1)
             {
                 DestroyAllBots();
             }

@@ -9,7 +9,7 @@ public class SmoothFollow : MonoBehaviour {
 	public float dt=0;
 	public float r=1.0f;
 	public float dh=1.0f;
-	private float sth;
+	private float baseHeight;
 	private int kt=0;
 	public float tdt;
 	/// <summary>
@@ -28,7 +28,7 @@ public class SmoothFollow : MonoBehaviour {
 void Start(){
 }
 public void SetSth(float x){
-sth=x;
+baseHeight=x;
 }
 public void SetTarget(){
 int ind=0;
@@ -44,13 +44,13 @@ for(int i=0;i<Main.Instance.goPlayers.Length;i++){
     Debug.Log("IND="+ind);
    // The target is set on the object named "Main Camera", which need not be this instance.
    GameObject.Find("Main Camera").GetComponent<SmoothFollow>().target=Main.Instance.goPlayers[ind].GetComponent<PlayerController>().trBody;
-   // sth is a fixed base height used instead of the target's live y, so the target's vertical
+   // The base height is fixed and used instead of the target's live y, so the target's vertical
    // motion doesn't move the camera.
-   sth=Main.Instance.goPlayers[ind].transform.position.y;
+   baseHeight=Main.Instance.goPlayers[ind].transform.position.y;
 }
 public void SetSmoothFollowTarget(Transform trmech,Transform trbody,float trh){
             target=trbody;
-            sth=trbody.position.y;
+            baseHeight=trbody.position.y;
 }
 
 void LateUpdate () {
@@ -66,7 +66,7 @@ void LateUpdate () {
  
     // Calculate the current rotation angles
     var wantedRotationAngle = target.eulerAngles.y;
-    var wantedHeight = sth+height;
+    var wantedHeight = baseHeight+height;
     var currentRotationAngle = transform.eulerAngles.y;
     var currentHeight = transform.position.y;
  
@@ -88,7 +88,7 @@ void LateUpdate () {
     // Set the height of the camera
     transform.position = new Vector3(transform.position.x,currentHeight,transform.position.z);
     // Always look at the target
-    transform.LookAt (target.position-target.position.y*Vector3.up+sth*Vector3.up+new Vector3(0,dh,0));
+    transform.LookAt (target.position-target.position.y*Vector3.up+baseHeight*Vector3.up+new Vector3(0,dh,0));
     // The shake is added after the follow position is set, so it never accumulates.
     CameraUpdate();
 }
