@@ -46,7 +46,7 @@ public class MechLeg:MonoBehaviour
 	/// <summary>
 	/// Copies movement stats, name, sprite and cost; turn, curDir and curNormal are kept.
 	/// </summary>
-	public void copyMechBody(MechLeg a)
+	public void copyMechLeg(MechLeg a)
 	{
 		speed = a.speed;
 		turnSpeedTop = a.turnSpeedTop;
@@ -138,7 +138,7 @@ public class MechWeapon:MonoBehaviour
 	public GameObject fireMesh;
 	public int soundNumber;
 	public int cost = 500, count;
-	public void copyMechBody(MechWeapon a)
+	public void copyMechWeapon(MechWeapon a)
 	{
 		weaponName = a.weaponName;
 		damage = a.damage;

@@ -302,9 +302,9 @@ public class MenuManager : MonoBehaviour
         // preview follows whatever was last saved for that key.
         GameObject goWeaponL = Instantiate(mechWeapons[PlayerPrefs.GetInt("currentWeapons0")]);
         GameObject goLeg = Instantiate(mechLegs[currentLeg]);
-        currentMechLeg.GetComponent<MechLeg>().copyMechBody(goLeg.GetComponent<MechLeg>());
+        currentMechLeg.GetComponent<MechLeg>().copyMechLeg(goLeg.GetComponent<MechLeg>());
         currentMechBody.GetComponent<MechBody>().copyMechBody(goBody.GetComponent<MechBody>());
-        currentMechWeapons[0].GetComponent<MechWeapon>().copyMechBody(goWeaponL.GetComponent<MechWeapon>());
+        currentMechWeapons[0].GetComponent<MechWeapon>().copyMechWeapon(goWeaponL.GetComponent<MechWeapon>());
         Destroy(goBody);
         Destroy(goWeaponL);
         Destroy(goLeg);
@@ -321,7 +321,7 @@ public class MenuManager : MonoBehaviour
     }
     private void UpdateTankView()
     {
-        // The old components are read before their objects are destroyed, so copyMechBody can move
+        // The old components are read before their objects are destroyed, so the copy methods can move
         // their stats onto the new prefab instances; Destroy is deferred to the end of the frame,
         // so the references stay readable here.
         MechBody oldB= currentMechBody.GetComponent<MechBody>();
@@ -343,7 +343,7 @@ public class MenuManager : MonoBehaviour
        
         currentMechLeg = (GameObject)Instantiate(mechLegs[currentTank], mechPlace.position, mechPlace.rotation);
         currentMechLeg.transform.parent = mechPlace;
-        currentMechLeg.GetComponent<MechLeg>().copyMechBody(oldL);
+        currentMechLeg.GetComponent<MechLeg>().copyMechLeg(oldL);
         currentMechLeg.SetActive(true);
         // The body is parented under the leg's own mount point and the weapon under the body's, so
         // this order (legs, then body, then weapon) is required.
@@ -359,7 +359,7 @@ public class MenuManager : MonoBehaviour
         // Forces unit scale after parenting, because parenting keeps the world scale and so can
         // leave a different local scale under a scaled mount.
         currentMechWeapons[0].transform.localScale = new Vector3(1, 1, 1);
-        currentMechWeapons[0].GetComponent<MechWeapon>().copyMechBody(oldW);
+        currentMechWeapons[0].GetComponent<MechWeapon>().copyMechWeapon(oldW);
         currentMechWeapons[0].SetActive(true);
 
         textFirstUpg.text = (currentMechBody.GetComponent<MechBody>().healthMax).ToString();

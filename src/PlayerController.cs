@@ -65,11 +65,11 @@ public class PlayerController : Photon.MonoBehaviour
 		leg = GetComponentInChildren<MechLeg>();
 		body = GetComponentInChildren<MechBody>();
 		weapon = GetComponentInChildren<MechWeapon>();
-		leg.copyMechBody(mechLegs[m_CurrentLeg].GetComponent<MechLeg>());
+		leg.copyMechLeg(mechLegs[m_CurrentLeg].GetComponent<MechLeg>());
 		body.copyMechBody(mechBodies[m_CurrentBody].GetComponent<MechBody>());
 		// The mech fires from its own muzzle, not from the prefab's.
 		Transform muzzle = weapon.bulletPlace;
-		weapon.copyMechBody(mechWeapons[m_CurrentWeapon0].GetComponent<MechWeapon>());
+		weapon.copyMechWeapon(mechWeapons[m_CurrentWeapon0].GetComponent<MechWeapon>());
 		weapon.bulletPlace = muzzle;
 		GetComponent<NavMeshAgent>().speed = leg.speed;
 
