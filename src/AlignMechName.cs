@@ -31,8 +31,8 @@ public class AlignMechName : MonoBehaviour
 		// Keeps only yaw and turns 180° so the bar faces the main player's mech.
 		transform.rotation = Quaternion.Euler(0f, transform.rotation.eulerAngles.y + 180f, 0f);
 
-		// Float casts avoid integer division; healthMax of zero gives NaN or infinity.
-		health.fillAmount = (float)plc.health/(float)plc.healthMax;
-		armor.fillAmount = (float)plc.armor/(float)plc.armorMax;
+		// A healthMax of zero gives NaN or infinity.
+		health.fillAmount = plc.health/plc.healthMax;
+		armor.fillAmount = plc.armor/plc.armorMax;
 	}
 }

@@ -28,10 +28,10 @@ public class FakeLoading : MonoBehaviour
     {
         // At random intervals of about 0.7 to 4 seconds, a new speed from 0.1 to 3 is picked;
         // speed starts at 0, so the bar holds still at first.
-        fs += Time.deltaTime * Random.Range((float)0.25, (float)1.5);
+        fs += Time.deltaTime * Random.Range(0.25f, 1.5f);
         if (fs > 1)
         {
-            speed = Random.Range((float)0.10, 3); fs = 0;
+            speed = Random.Range(0.10f, 3); fs = 0;
         }
         time += Time.deltaTime*speed;
         // Percent can go past 1 on the last frame before the scene loads.

@@ -208,7 +208,7 @@ public class GameManager : MonoBehaviour
         scores = PlayerPrefs.HasKey("scores") == true ? PlayerPrefs.GetInt("scores") : 0;
         xpOnStart = xp;
         scoresOnStart = scores;
-        CameraAudioListener.enabled = PlayerPrefs.GetInt("sound") == 1 ? true : false;
+        CameraAudioListener.enabled = PlayerPrefs.GetInt("sound") == 1;
 
 
     }

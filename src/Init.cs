@@ -62,9 +62,8 @@ public class Init : MonoBehaviour
         canvas = FindObjectOfType<Canvas>();
 
         // The loading screen is placed under the first Canvas found and centred.
-        instLoading = Instantiate(loadingScreen, canvas.transform.position, canvas.transform.rotation) as GameObject;
+        instLoading = Instantiate(loadingScreen, canvas.transform.position, canvas.transform.rotation);
         instLoading.transform.parent = canvas.transform;
-        Rect rTemp = canvas.GetComponent<RectTransform>().rect;
         instLoading.transform.localPosition = Vector3.zero;
 
         //находим шкалу
@@ -146,7 +145,7 @@ public class Init : MonoBehaviour
                         {
                             // Copies local transform values, so each clone keeps its offset
                             // relative to the new parent.
-                            GameObject clone = Instantiate(currentPrefab[j].gameObject) as GameObject;
+                            GameObject clone = Instantiate(currentPrefab[j].gameObject);
                             clone.transform.parent = parent.transform;
                             clone.transform.localPosition = currentPrefab[j].transform.localPosition;
                             clone.transform.localRotation = currentPrefab[j].transform.localRotation;
@@ -219,7 +218,7 @@ public class Init : MonoBehaviour
 
         }
         //шкала
-        fill.fillAmount = (float)j / (float)currentList.Count;
+        fill.fillAmount = (float)j / currentList.Count;
     }
 
     /// <summary>

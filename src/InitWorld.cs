@@ -12,7 +12,7 @@ public class InitWorld : MonoBehaviour
     {
         foreach (GameObject g in gos)
         {
-            GameObject t = (GameObject)Instantiate(g);
+            Instantiate(g);
         }
 	}
 }

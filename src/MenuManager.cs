@@ -287,7 +287,7 @@ public class MenuManager : MonoBehaviour
 
             LoadLevelButtons(); // Загружаем все кнопок "звёзд и кол-во" открытых уровней из PlayerPrefs в соответствующие классы
         }
-        CameraAudioListener.enabled = (PlayerPrefs.GetInt("sound") == 1) ? true : false;
+        CameraAudioListener.enabled = PlayerPrefs.GetInt("sound") == 1;
 
 
     }
@@ -341,20 +341,20 @@ public class MenuManager : MonoBehaviour
             Destroy(currentMechLeg);
         }
        
-        currentMechLeg = (GameObject)Instantiate(mechLegs[currentTank], mechPlace.position, mechPlace.rotation);
+        currentMechLeg = Instantiate(mechLegs[currentTank], mechPlace.position, mechPlace.rotation);
         currentMechLeg.transform.parent = mechPlace;
         currentMechLeg.GetComponent<MechLeg>().copyMechLeg(oldL);
         currentMechLeg.SetActive(true);
         // The body is parented under the leg's own mount point and the weapon under the body's, so
         // this order (legs, then body, then weapon) is required.
         trBodyPlace = currentMechLeg.GetComponent<TransformBody>().trBody;
-        currentMechBody = (GameObject)Instantiate(mechBodies[currentTank], trBodyPlace.position, trBodyPlace.rotation);
+        currentMechBody = Instantiate(mechBodies[currentTank], trBodyPlace.position, trBodyPlace.rotation);
         currentMechBody.transform.parent = trBodyPlace;
         currentMechBody.GetComponent<MechBody>().copyMechBody(oldB);
         currentMechBody.SetActive(true);
 
         trWeaponPlaces[0] = currentMechBody.GetComponent<TransformWeapons>().trWeaponR;
-        currentMechWeapons[0] = (GameObject)Instantiate(mechWeapons[currentTank], trWeaponPlaces[0].position, trWeaponPlaces[0].rotation);
+        currentMechWeapons[0] = Instantiate(mechWeapons[currentTank], trWeaponPlaces[0].position, trWeaponPlaces[0].rotation);
         currentMechWeapons[0].transform.parent = trWeaponPlaces[0];
         // Forces unit scale after parenting, because parenting keeps the world scale and so can
         // leave a different local scale under a scaled mount.

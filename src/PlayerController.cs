@@ -139,7 +139,7 @@ public class PlayerController : Photon.MonoBehaviour
 			fireWait = weapon.fireTimer;
 			ammo--;
 			if (ammo == 0) {recharge = weapon.fireRechargingTimer;}
-			GameObject shot = (GameObject)Instantiate(weapon.bullet, weapon.bulletPlace.position, weapon.bulletPlace.rotation);
+			GameObject shot = Instantiate(weapon.bullet, weapon.bulletPlace.position, weapon.bulletPlace.rotation);
 			shot.GetComponent<Bullet>().damage = weapon.damage;
 			shot.GetComponent<Bullet>().numMechOwner = playerId;
 			Main.Instance.soundsWeapon[weapon.soundNumber].Play();

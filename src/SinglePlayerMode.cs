@@ -26,7 +26,7 @@ public class SinglePlayerMode : MonoBehaviour
             phtn.GetComponent<ShowStatusWhenConnecting>().enabled = false;
             // The main player is spawned far off at (-1000, 100, -1000) with its NavMeshAgent off,
             // so it is driven by input, not navigation.
-            GameObject mainplayer = (GameObject)Instantiate (bot, new Vector3(-1000f, 100f, -1000f), Quaternion.identity);
+            GameObject mainplayer = Instantiate (bot, new Vector3(-1000f, 100f, -1000f), Quaternion.identity);
             plc = mainplayer.GetComponent<PlayerController>();
             plc.isSingleMode = true;
             phtn.Bind(plc);
@@ -120,7 +120,7 @@ public class SinglePlayerMode : MonoBehaviour
 
     void CreateRandomBot()
     {
-        g = Instantiate(bot) as GameObject;
+        g = Instantiate(bot);
         plc = g.GetComponent<PlayerController>();
         plc.isBot = true;
         plc.isSingleMode = true;
