@@ -265,8 +265,7 @@ public class Main : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		// -1 is SleepTimeout.NeverSleep, which keeps the screen on.
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		mesh = new int[3];
 		for (int i = 0; i < mesh.Length; i++)
 		{
@@ -292,7 +291,7 @@ public class Main : MonoBehaviour
 
 		imgsRadar = new Image[4];
 
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < imgsRadar.Length; i++)
 		{
 			imgsRadar[i] = trImgs[i].GetComponent<Image>();
 		}

@@ -77,6 +77,8 @@ namespace UnityEngine
 		static Screen() { Engine.Resetting += () => { width = 1280; height = 720; }; }
 	}
 
+	public static class SleepTimeout { public const int NeverSleep = -1; }
+
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
 	public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 	public class HideInInspector : Attribute { }
