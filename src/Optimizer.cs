@@ -12,7 +12,7 @@ public class Optimizer : MonoBehaviour {
 	private int x;
 	private float d;
 	private float dx;
-	private float dy;
+	private float dz;
 	// Use this for initialization
 	void Start () {
 		// Squared once so Update can compare squared distances without a square root; 100 becomes
@@ -31,8 +31,8 @@ public class Optimizer : MonoBehaviour {
 		x++;
 		if(x>=gos.Length){x=0;}
 		dx=transform.position.x-gos[x].transform.position.x;
-		dy=transform.position.z-gos[x].transform.position.z;
-		d=dx*dx+dy*dy;
+		dz=transform.position.z-gos[x].transform.position.z;
+		d=dx*dx+dz*dz;
 		if(d<dist){
 			if(!gos[x].activeSelf){
 			gos[x].SetActive(true);
