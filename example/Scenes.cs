@@ -1,5 +1,5 @@
 // The host's scenes, built in code in build order: each makes the plainest objects that let that scene's
-// jobs run.
+// scripts run.
 using System;
 using System.Reflection;
 using UnityEngine;
